@@ -71,7 +71,7 @@ namespace LorveRo
             Program.UrlGet = url;
             Program.file = file;
 
-            string ruta_cer = @"https://certificates.example/tmp_cer/";
+            string ruta_cer = Environment.GetEnvironmentVariable("LORVERO_RUTA_CER") ?? @"https://certificates.example/tmp_cer/";
 
             bool ruta_existe = admin_id.Contains("tmp_cer");
 
@@ -281,7 +281,7 @@ namespace LorveRo
             // Download the file
             client.DownloadFile(ruta_file + file, @"C:\Alsanex\\" + @"_Certificados_pfx\\" + file);
 
-            X509Certificate2 Certificado = new X509Certificate2(@"C:\Alsanex\_Certificados_pfx\" + file, pass_file);
+            X509Certificate2 Certificado = new X509Certificate2(@"C:\Alsanex\\" + @"_Certificados_pfx\\" + file, pass_file);
             String SN_Certificado = Certificado.SerialNumber.ToString();
 
             String Razon_Social = Certificado.GetNameInfo(X509NameType.DnsName, false).ToString();
@@ -440,7 +440,7 @@ namespace LorveRo
                 AutoUpdater.ShowRemindLaterButton = false;
                 AutoUpdater.ClearAppDirectory = true;
 
-                AutoUpdater.Start("https://updates.example/net/update.xml");
+                AutoUpdater.Start(Environment.GetEnvironmentVariable("LORVERO_UPDATE_XML") ?? "https://updates.example/net/update.xml");
 
                 ToolTip toolTip = new ToolTip();
                 toolTip.SetToolTip(pictureBoxGoogle, "Ir a Google");

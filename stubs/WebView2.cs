@@ -1,0 +1,268 @@
+// Stand-in for the browser engine (Microsoft.Web.WebView2), which needs Windows and the Edge
+// WebView2 runtime. It renders nothing: a page is fetched with a plain HTTP/1.0 GET and its
+// body is shown as text. Only the types and members that LorveRo uses.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Microsoft.Web.WebView2.Core;
+
+namespace Microsoft.Web.WebView2.Core
+{
+    public class WebView2RuntimeNotFoundException : Exception
+    {
+    }
+
+    public class CoreWebView2EnvironmentOptions
+    {
+        public CoreWebView2EnvironmentOptions(string additionalBrowserArguments, string language, string targetCompatibleBrowserVersion, bool allowSingleSignOnUsingOSPrimaryAccount)
+        {
+            AdditionalBrowserArguments = additionalBrowserArguments;
+        }
+
+        public string AdditionalBrowserArguments { get; set; }
+    }
+
+    public class CoreWebView2Environment
+    {
+        public string BrowserVersionString { get; private set; }
+        public string UserDataFolder { get; private set; }
+
+        public static string GetAvailableBrowserVersionString()
+        {
+            return typeof(CoreWebView2Environment).Assembly.GetName().Version.ToString();
+        }
+
+        public static Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder, string userDataFolder, CoreWebView2EnvironmentOptions options)
+        {
+            Directory.CreateDirectory(userDataFolder);
+            return Task.FromResult(new CoreWebView2Environment { BrowserVersionString = GetAvailableBrowserVersionString(), UserDataFolder = userDataFolder });
+        }
+    }
+
+    public enum CoreWebView2PdfToolbarItems
+    {
+        None = 0
+    }
+
+    public class CoreWebView2Settings
+    {
+        public bool AreDefaultContextMenusEnabled { get; set; } = true;
+        public CoreWebView2PdfToolbarItems HiddenPdfToolbarItems { get; set; }
+        public bool IsZoomControlEnabled { get; set; } = true;
+        public bool IsStatusBarEnabled { get; set; } = true;
+        public bool AreDevToolsEnabled { get; set; } = true;
+    }
+
+    public class CoreWebView2InitializationCompletedEventArgs : EventArgs
+    {
+    }
+
+    public class CoreWebView2NavigationStartingEventArgs : EventArgs
+    {
+        public string Uri { get; internal set; }
+    }
+
+    public class CoreWebView2SourceChangedEventArgs : EventArgs
+    {
+    }
+
+    public class CoreWebView2ClientCertificate
+    {
+        public string ToPemEncoding()
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    public class CoreWebView2ClientCertificateRequestedEventArgs : EventArgs
+    {
+        public IReadOnlyList<CoreWebView2ClientCertificate> MutuallyTrustedCertificates { get; internal set; }
+        public CoreWebView2ClientCertificate SelectedCertificate { get; set; }
+        public bool Handled { get; set; }
+    }
+
+    public class CoreWebView2Deferral : IDisposable
+    {
+        public void Complete()
+        {
+        }
+
+        public void Dispose()
+        {
+            Complete();
+        }
+    }
+
+    public class CoreWebView2DownloadStartingEventArgs : EventArgs
+    {
+        public string ResultFilePath { get; set; }
+        public bool Cancel { get; set; }
+        public bool Handled { get; set; }
+
+        public CoreWebView2Deferral GetDeferral()
+        {
+            return new CoreWebView2Deferral();
+        }
+    }
+
+    public class CoreWebView2
+    {
+        public CoreWebView2Settings Settings { get; } = new CoreWebView2Settings();
+        public CoreWebView2Environment Environment { get; internal set; }
+
+        // The stand-in has no browser process of its own.
+        public uint BrowserProcessId
+        {
+            get { return 0; }
+        }
+
+        public event EventHandler<CoreWebView2ClientCertificateRequestedEventArgs> ClientCertificateRequested;
+        public event EventHandler<CoreWebView2DownloadStartingEventArgs> DownloadStarting;
+
+        public bool IsDefaultDownloadDialogOpen { get; private set; }
+
+        public void OpenDefaultDownloadDialog()
+        {
+            IsDefaultDownloadDialogOpen = true;
+        }
+
+        public void CloseDefaultDownloadDialog()
+        {
+            IsDefaultDownloadDialogOpen = false;
+        }
+    }
+}
+
+namespace Microsoft.Web.WebView2.WinForms
+{
+    public class CoreWebView2CreationProperties
+    {
+    }
+
+    public class WebView2 : Control, ISupportInitialize
+    {
+        private readonly TextBox pagina = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
+        private readonly List<Uri> historial = new List<Uri>();
+        private int posicion = -1;
+
+        public WebView2()
+        {
+            Controls.Add(pagina);
+        }
+
+        public bool AllowExternalDrop { get; set; }
+        public CoreWebView2CreationProperties CreationProperties { get; set; }
+        public double ZoomFactor { get; set; }
+        public CoreWebView2 CoreWebView2 { get; private set; }
+
+        public Color DefaultBackgroundColor
+        {
+            get { return pagina.BackColor; }
+            set { pagina.BackColor = value; }
+        }
+
+        public event EventHandler<CoreWebView2InitializationCompletedEventArgs> CoreWebView2InitializationCompleted;
+        public event EventHandler<CoreWebView2NavigationStartingEventArgs> NavigationStarting;
+        public event EventHandler<CoreWebView2SourceChangedEventArgs> SourceChanged;
+
+        public Uri Source
+        {
+            get { return posicion < 0 ? null : historial[posicion]; }
+            set
+            {
+                historial.RemoveRange(posicion + 1, historial.Count - posicion - 1);
+                historial.Add(value);
+                Navegar(historial.Count - 1);
+            }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
+        public Task EnsureCoreWebView2Async(CoreWebView2Environment environment = null)
+        {
+            if (CoreWebView2 == null)
+            {
+                CoreWebView2 = new CoreWebView2 { Environment = environment };
+                CoreWebView2InitializationCompleted?.Invoke(this, new CoreWebView2InitializationCompletedEventArgs());
+            }
+            return Task.FromResult(true);
+        }
+
+        public void GoBack()
+        {
+            if (posicion > 0)
+            {
+                Navegar(posicion - 1);
+            }
+        }
+
+        public void GoForward()
+        {
+            if (posicion < historial.Count - 1)
+            {
+                Navegar(posicion + 1);
+            }
+        }
+
+        public void Reload()
+        {
+            if (posicion >= 0)
+            {
+                Navegar(posicion);
+            }
+        }
+
+        private void Navegar(int nueva_posicion)
+        {
+            posicion = nueva_posicion;
+            Uri uri = historial[posicion];
+            NavigationStarting?.Invoke(this, new CoreWebView2NavigationStartingEventArgs { Uri = uri.AbsoluteUri });
+            try
+            {
+                pagina.Text = Encoding.UTF8.GetString(Cargar(uri));
+            }
+            catch (Exception ex)
+            {
+                pagina.Text = ex.Message;
+            }
+            SourceChanged?.Invoke(this, new CoreWebView2SourceChangedEventArgs());
+        }
+
+        // Plain HTTP/1.0 GET; for https any server certificate is accepted.
+        private byte[] Cargar(Uri uri)
+        {
+            using (TcpClient cliente = new TcpClient(uri.Host, uri.Port))
+            {
+                Stream flujo = cliente.GetStream();
+                if (uri.Scheme == Uri.UriSchemeHttps)
+                {
+                    SslStream ssl = new SslStream(flujo, false, (s, certificado, cadena, errores) => true);
+                    ssl.AuthenticateAsClient(uri.Host);
+                    flujo = ssl;
+                }
+                byte[] peticion = Encoding.ASCII.GetBytes("GET " + uri.PathAndQuery + " HTTP/1.0\r\nHost: " + uri.Authority + "\r\n\r\n");
+                flujo.Write(peticion, 0, peticion.Length);
+                MemoryStream respuesta = new MemoryStream();
+                flujo.CopyTo(respuesta);
+                byte[] datos = respuesta.ToArray();
+                int fin_cabeceras = Encoding.ASCII.GetString(datos).IndexOf("\r\n\r\n");
+                byte[] cuerpo = new byte[fin_cabeceras < 0 ? 0 : datos.Length - fin_cabeceras - 4];
+                Array.Copy(datos, datos.Length - cuerpo.Length, cuerpo, 0, cuerpo.Length);
+                return cuerpo;
+            }
+        }
+    }
+}

@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Web.WebView2.WinForms;
+using Xunit;
+
+namespace LorveRo.Tests
+{
+    // Cada prueba abre LorveRo como lo abre Program.Main, contra un servidor local de certificados
+    // y actualizaciones (python3 -m http.server), y responde a sus diálogos.
+    public class LorveRoTests : IDisposable
+    {
+        readonly string carpeta = Path.Combine(Path.GetTempPath(), "lorvero-" + Guid.NewGuid());
+        readonly Process servidor;
+        readonly string url;
+        readonly X509Certificate2 certificado;
+        readonly List<string> dialogos = new List<string>();
+        string respuesta = "No";
+
+        public LorveRoTests()
+        {
+            Directory.CreateDirectory(Path.Combine(carpeta, "tmp_cer"));
+            Directory.CreateDirectory(Path.Combine(carpeta, "net"));
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config/.mono/certs/MY"));
+            certificado = CrearCertificado("demo", "DEMO LORVERO");
+            Program.version = typeof(Program).Assembly.GetName().Version.ToString();
+            Program.internet = true;
+            DescripcionDeActualizacion(Program.version);
+
+            TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
+            libre.Start();
+            int puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
+            libre.Stop();
+            url = "http://127.0.0.1:" + puerto + "/";
+            servidor = Process.Start(new ProcessStartInfo("python3", "-m http.server " + puerto + " --bind 127.0.0.1 --directory " + carpeta) { UseShellExecute = false, RedirectStandardError = true });
+            for (int i = 0; i < 100 && !Escucha(puerto); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Environment.SetEnvironmentVariable("LORVERO_RUTA_CER", url + "tmp_cer/");
+            Environment.SetEnvironmentVariable("LORVERO_UPDATE_XML", url + "net/update.xml");
+        }
+
+        public void Dispose()
+        {
+            servidor.Kill();
+            X509Store almacen = new X509Store(StoreLocation.CurrentUser);
+            almacen.Open(OpenFlags.ReadWrite);
+            foreach (X509Certificate2 c in almacen.Certificates.Find(X509FindType.FindBySerialNumber, certificado.SerialNumber, false))
+            {
+                almacen.Remove(c);
+            }
+            almacen.Close();
+            Directory.Delete(carpeta, true);
+        }
+
+        [Fact]
+        public void Inicio_InstalaElCertificadoAbreLaDireccionYAlCerrarLoQuita()
+        {
+            EnUI(() =>
+            {
+                LorveRo ventana = Abrir();
+                Assert.Equal(certificado.SerialNumber, Program.SerialNumberGet);
+                Assert.Equal("no", Program.existe_certificado);
+                Assert.True(EnAlmacen());
+                Assert.Empty(Directory.GetFiles(".", "*demo.pfx"));
+                Assert.Empty(dialogos);
+                Assert.Equal("LorveRo(1.0.0.0). Runtime(1.0.0.0)                                                           Certificado: DEMO LORVERO", ventana.Text);
+                Assert.Equal(url, Control<TextBox>(ventana, "textBoxUrl").Text);
+                Assert.Contains("Directory listing for /", Pagina(ventana));
+                var ajustes = Control<WebView2>(ventana, "webView21").CoreWebView2.Settings;
+                Assert.False(ajustes.AreDefaultContextMenusEnabled || ajustes.IsZoomControlEnabled || ajustes.IsStatusBarEnabled || ajustes.AreDevToolsEnabled);
+                Assert.True(Directory.Exists(Program.userDataFolder1));
+
+                respuesta = "Yes";
+                ventana.Close();
+                Assert.Equal(new[] { "¿Está seguro de salir?" }, dialogos);
+                Assert.True(ventana.IsDisposed);
+                Assert.False(EnAlmacen());
+                Assert.False(Directory.Exists(Program.userDataFolder1));
+            });
+        }
+
+        [Fact]
+        public void Cerrar_ConNoSigueAbierta_YConSiDejaElCertificadoQueYaEstaba()
+        {
+            X509Store almacen = new X509Store(StoreLocation.CurrentUser);
+            almacen.Open(OpenFlags.ReadWrite);
+            almacen.Add(certificado);
+            almacen.Close();
+            EnUI(() =>
+            {
+                LorveRo ventana = Abrir();
+                Assert.Equal("si", Program.existe_certificado);
+                ventana.Close();
+                Assert.False(ventana.IsDisposed);
+                respuesta = "Yes";
+                ventana.Close();
+                Assert.True(ventana.IsDisposed);
+                Assert.True(EnAlmacen());
+            });
+        }
+
+        [Fact]
+        public void Actualizacion_OfreceUnaVersionMayor()
+        {
+            DescripcionDeActualizacion("9.0.0.0");
+            EnUI(() =>
+            {
+                LorveRo ventana = Abrir();
+                Assert.Contains(dialogos, d => d.Contains("9.0.0.0") && d.Contains(Program.version));
+                Assert.Equal(url, Control<TextBox>(ventana, "textBoxUrl").Text);
+                Cerrar(ventana);
+            });
+        }
+
+        [Fact]
+        public void Navegacion_BarraDeDireccionBotonesYFavoritos()
+        {
+            EnUI(() =>
+            {
+                LorveRo ventana = Abrir();
+                TextBox barra = Control<TextBox>(ventana, "textBoxUrl");
+                barra.Text = url + "net/";
+                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Equal(url + "net/", barra.Text);
+                Assert.Contains("update.xml", Pagina(ventana));
+
+                barra.Text = "esto no es una url";
+                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Equal(new[] { "Intruduzca una URL válida." }, dialogos);
+
+                Pulsar(ventana, "pictureBoxBack");
+                Assert.Equal(url, barra.Text);
+                Assert.Contains("Directory listing for /", Pagina(ventana));
+                Pulsar(ventana, "pictureBoxNext");
+                Assert.Equal(url + "net/", barra.Text);
+                Pulsar(ventana, "pictureBoxHome");
+                Assert.Equal(url, barra.Text);
+                Pulsar(ventana, "pictureBoxBack");
+                Assert.Equal(url + "net/", barra.Text);
+                Pulsar(ventana, "pictureBoxNext");
+                Pulsar(ventana, "pictureBoxNext");
+                Assert.Equal(url, barra.Text);
+                File.WriteAllText(Path.Combine(carpeta, "index.html"), "recargada");
+                Pulsar(ventana, "pictureBoxRefresh");
+                Assert.Equal("recargada", Pagina(ventana));
+                Pulsar(ventana, "pictureBoxGoogle");
+                Assert.Equal("https://google.es/", barra.Text);
+
+                var favoritos = (ToolStripMenuItem)ventana.Controls.OfType<MenuStrip>().Single().Items[0];
+                Assert.Equal(8, favoritos.DropDownItems.Count);
+                var direcciones = new HashSet<string>();
+                foreach (ToolStripItem favorito in favoritos.DropDownItems)
+                {
+                    favorito.PerformClick();
+                    Assert.StartsWith("https://", barra.Text);
+                    direcciones.Add(barra.Text);
+                }
+                Assert.Equal(8, direcciones.Count);
+                Cerrar(ventana);
+            });
+        }
+
+        LorveRo Abrir()
+        {
+            LorveRo ventana = new LorveRo("1", "demo.pfx", "demo", url, "DEMO LORVERO");
+            ventana.Show();
+            Application.DoEvents();
+            return ventana;
+        }
+
+        void Cerrar(LorveRo ventana)
+        {
+            respuesta = "Yes";
+            ventana.Close();
+        }
+
+        // Corre la prueba en un hilo de interfaz propio; un temporizador responde a cada diálogo modal.
+        void EnUI(Action prueba)
+        {
+            Exception error = null;
+            Thread hilo = new Thread(() =>
+            {
+                System.Windows.Forms.Timer temporizador = new System.Windows.Forms.Timer { Interval = 50 };
+                temporizador.Tick += (s, e) =>
+                {
+                    Form dialogo = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (dialogo != null)
+                    {
+                        dialogos.Add(string.Join("", dialogo.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(c => c.FieldType == typeof(string)).Select(c => c.GetValue(dialogo))));
+                        dialogo.Controls.OfType<Button>().OrderBy(b => b.Text != respuesta).First().PerformClick();
+                    }
+                };
+                temporizador.Start();
+                try
+                {
+                    prueba();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                temporizador.Dispose();
+            });
+            hilo.SetApartmentState(ApartmentState.STA);
+            hilo.Start();
+            hilo.Join();
+            if (error != null)
+            {
+                throw new Exception("Falló en la interfaz", error);
+            }
+        }
+
+        X509Certificate2 CrearCertificado(string nombre, string cn)
+        {
+            string ruta = Path.Combine(carpeta, "tmp_cer", nombre);
+            Ejecutar("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=" + cn + "\" -keyout " + ruta + ".key -out " + ruta + ".crt");
+            Ejecutar("openssl", "pkcs12 -export -legacy -passout pass:demo -inkey " + ruta + ".key -in " + ruta + ".crt -out " + ruta + ".pfx");
+            return new X509Certificate2(ruta + ".crt");
+        }
+
+        void DescripcionDeActualizacion(string version)
+        {
+            File.WriteAllText(Path.Combine(carpeta, "net", "update.xml"), "<item><version>" + version + "</version><url>LorveRo.zip</url></item>");
+        }
+
+        static void Ejecutar(string programa, string argumentos)
+        {
+            Process proceso = Process.Start(new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardError = true });
+            proceso.StandardError.ReadToEnd();
+            proceso.WaitForExit();
+            Assert.Equal(0, proceso.ExitCode);
+        }
+
+        static bool Escucha(int puerto)
+        {
+            try
+            {
+                new TcpClient("127.0.0.1", puerto).Close();
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        bool EnAlmacen()
+        {
+            X509Store almacen = new X509Store(StoreLocation.CurrentUser);
+            almacen.Open(OpenFlags.ReadOnly);
+            bool esta = almacen.Certificates.Find(X509FindType.FindBySerialNumber, certificado.SerialNumber, false).Count > 0;
+            almacen.Close();
+            return esta;
+        }
+
+        static T Control<T>(Form ventana, string nombre) where T : Control
+        {
+            return (T)ventana.Controls.Find(nombre, true).Single();
+        }
+
+        static string Pagina(Form ventana)
+        {
+            return Control<WebView2>(ventana, "webView21").Controls[0].Text;
+        }
+
+        static void Invocar(Control control, string metodo, EventArgs e)
+        {
+            typeof(Control).GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+        }
+
+        static void Pulsar(Form ventana, string nombre)
+        {
+            Invocar(Control<PictureBox>(ventana, nombre), "OnClick", EventArgs.Empty);
+        }
+    }
+}
