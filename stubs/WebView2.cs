@@ -6,8 +6,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -75,9 +77,11 @@ namespace Microsoft.Web.WebView2.Core
 
     public class CoreWebView2ClientCertificate
     {
+        internal X509Certificate2 Certificado;
+
         public string ToPemEncoding()
         {
-            throw new NotImplementedException();
+            return "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(Certificado.RawData, Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n";
         }
     }
 
@@ -124,6 +128,26 @@ namespace Microsoft.Web.WebView2.Core
         }
 
         public event EventHandler<CoreWebView2ClientCertificateRequestedEventArgs> ClientCertificateRequested;
+
+        // The server asks for a client certificate: the valid ones of the user's store "My" whose
+        // issuer the server accepts (all where it names none) are offered to the handlers.
+        internal X509Certificate SeleccionarCertificado(object sender, string host, X509CertificateCollection locales, X509Certificate remoto, string[] emisores)
+        {
+            X509Store almacen = new X509Store(StoreLocation.CurrentUser);
+            almacen.Open(OpenFlags.ReadOnly);
+            List<CoreWebView2ClientCertificate> confiables = new List<CoreWebView2ClientCertificate>();
+            foreach (X509Certificate2 certificado in almacen.Certificates.Find(X509FindType.FindByTimeValid, DateTime.Now, false))
+            {
+                if (emisores.Length == 0 || emisores.Contains(certificado.Issuer))
+                {
+                    confiables.Add(new CoreWebView2ClientCertificate { Certificado = certificado });
+                }
+            }
+            almacen.Close();
+            CoreWebView2ClientCertificateRequestedEventArgs args = new CoreWebView2ClientCertificateRequestedEventArgs { MutuallyTrustedCertificates = confiables };
+            ClientCertificateRequested?.Invoke(this, args);
+            return args.Handled && args.SelectedCertificate != null ? args.SelectedCertificate.Certificado : null;
+        }
         public event EventHandler<CoreWebView2DownloadStartingEventArgs> DownloadStarting;
 
         public bool IsDefaultDownloadDialogOpen { get; private set; }
@@ -249,7 +273,7 @@ namespace Microsoft.Web.WebView2.WinForms
                 Stream flujo = cliente.GetStream();
                 if (uri.Scheme == Uri.UriSchemeHttps)
                 {
-                    SslStream ssl = new SslStream(flujo, false, (s, certificado, cadena, errores) => true);
+                    SslStream ssl = new SslStream(flujo, false, (s, certificado, cadena, errores) => true, CoreWebView2.SeleccionarCertificado);
                     ssl.AuthenticateAsClient(uri.Host);
                     flujo = ssl;
                 }

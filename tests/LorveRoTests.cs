@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using Xunit;
 
@@ -19,7 +20,8 @@ namespace LorveRo.Tests
     public class LorveRoTests : IDisposable
     {
         readonly string carpeta = Path.Combine(Path.GetTempPath(), "lorvero-" + Guid.NewGuid());
-        readonly Process servidor;
+        readonly List<Process> servidores = new List<Process>();
+        readonly List<X509Certificate2> creados = new List<X509Certificate2>();
         readonly string url;
         readonly X509Certificate2 certificado;
         readonly List<string> dialogos = new List<string>();
@@ -30,34 +32,22 @@ namespace LorveRo.Tests
             Directory.CreateDirectory(Path.Combine(carpeta, "tmp_cer"));
             Directory.CreateDirectory(Path.Combine(carpeta, "net"));
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config/.mono/certs/MY"));
-            certificado = CrearCertificado("demo", "DEMO LORVERO");
+            certificado = CrearCertificado("demo", "DEMO LORVERO PRUEBA");
             Program.version = typeof(Program).Assembly.GetName().Version.ToString();
             Program.internet = true;
             DescripcionDeActualizacion(Program.version);
 
-            TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
-            libre.Start();
-            int puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
-            libre.Stop();
-            url = "http://127.0.0.1:" + puerto + "/";
-            servidor = Process.Start(new ProcessStartInfo("python3", "-m http.server " + puerto + " --bind 127.0.0.1 --directory " + carpeta) { UseShellExecute = false, RedirectStandardError = true });
-            for (int i = 0; i < 100 && !Escucha(puerto); i++)
-            {
-                Thread.Sleep(100);
-            }
+            url = Servir("python3", "-m http.server {0} --bind 127.0.0.1 --directory " + carpeta, "http");
             Environment.SetEnvironmentVariable("LORVERO_RUTA_CER", url + "tmp_cer/");
             Environment.SetEnvironmentVariable("LORVERO_UPDATE_XML", url + "net/update.xml");
         }
 
         public void Dispose()
         {
-            servidor.Kill();
+            servidores.ForEach(p => p.Kill());
             X509Store almacen = new X509Store(StoreLocation.CurrentUser);
             almacen.Open(OpenFlags.ReadWrite);
-            foreach (X509Certificate2 c in almacen.Certificates.Find(X509FindType.FindBySerialNumber, certificado.SerialNumber, false))
-            {
-                almacen.Remove(c);
-            }
+            almacen.RemoveRange(almacen.Certificates.Find(X509FindType.FindByIssuerName, "PRUEBA", false));
             almacen.Close();
             Directory.Delete(carpeta, true);
         }
@@ -73,7 +63,7 @@ namespace LorveRo.Tests
                 Assert.True(EnAlmacen());
                 Assert.Empty(Directory.GetFiles(".", "*demo.pfx"));
                 Assert.Empty(dialogos);
-                Assert.Equal("LorveRo(1.0.0.0). Runtime(1.0.0.0)                                                           Certificado: DEMO LORVERO", ventana.Text);
+                Assert.Equal("LorveRo(1.0.0.0). Runtime(1.0.0.0)                                                           Certificado: DEMO LORVERO PRUEBA", ventana.Text);
                 Assert.Equal(url, Control<TextBox>(ventana, "textBoxUrl").Text);
                 Assert.Contains("Directory listing for /", Pagina(ventana));
                 var ajustes = Control<WebView2>(ventana, "webView21").CoreWebView2.Settings;
@@ -170,6 +160,39 @@ namespace LorveRo.Tests
             });
         }
 
+        [Fact]
+        public void CertificadoDeCliente_SeEligePorNumeroDeSerieSoloSiElSitioLoPide()
+        {
+            X509Certificate2 otro = CrearCertificado("otro", "OTRO PRUEBA");
+            X509Store almacen = new X509Store(StoreLocation.CurrentUser);
+            almacen.Open(OpenFlags.ReadWrite);
+            almacen.Add(otro);
+            almacen.Close();
+            File.WriteAllText(Path.Combine(carpeta, "confiables.pem"), File.ReadAllText(Path.Combine(carpeta, "tmp_cer", "demo.crt")) + File.ReadAllText(Path.Combine(carpeta, "tmp_cer", "otro.crt")));
+            string con_certificado = Servir("openssl", "s_server -accept 127.0.0.1:{0} -cert tmp_cer/otro.crt -key tmp_cer/otro.key -www -Verify 1 -CAfile confiables.pem", "https");
+            string sin_certificado = Servir("openssl", "s_server -accept 127.0.0.1:{0} -cert tmp_cer/otro.crt -key tmp_cer/otro.key -www", "https");
+            EnUI(() =>
+            {
+                LorveRo ventana = Abrir();
+                var peticiones = new List<CoreWebView2ClientCertificateRequestedEventArgs>();
+                Control<WebView2>(ventana, "webView21").CoreWebView2.ClientCertificateRequested += (s, e) => peticiones.Add(e);
+                TextBox barra = Control<TextBox>(ventana, "textBoxUrl");
+
+                barra.Text = con_certificado;
+                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                var peticion = peticiones.Single();
+                Assert.Equal(2, peticion.MutuallyTrustedCertificates.Count);
+                Assert.True(peticion.Handled);
+                Assert.Equal(certificado.RawData, new X509Certificate2(Convert.FromBase64String(peticion.SelectedCertificate.ToPemEncoding().Split('-')[10])).RawData);
+
+                barra.Text = sin_certificado;
+                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Single(peticiones);
+                Assert.Contains("s_server", Pagina(ventana));
+                Cerrar(ventana);
+            });
+        }
+
         LorveRo Abrir()
         {
             LorveRo ventana = new LorveRo("1", "demo.pfx", "demo", url, "DEMO LORVERO");
@@ -225,7 +248,8 @@ namespace LorveRo.Tests
             string ruta = Path.Combine(carpeta, "tmp_cer", nombre);
             Ejecutar("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=" + cn + "\" -keyout " + ruta + ".key -out " + ruta + ".crt");
             Ejecutar("openssl", "pkcs12 -export -legacy -passout pass:demo -inkey " + ruta + ".key -in " + ruta + ".crt -out " + ruta + ".pfx");
-            return new X509Certificate2(ruta + ".crt");
+            creados.Add(new X509Certificate2(ruta + ".crt"));
+            return creados.Last();
         }
 
         void DescripcionDeActualizacion(string version)
@@ -241,17 +265,27 @@ namespace LorveRo.Tests
             Assert.Equal(0, proceso.ExitCode);
         }
 
-        static bool Escucha(int puerto)
+        // Arranca un servidor local en un puerto libre ({0} en los argumentos) y da su dirección.
+        string Servir(string programa, string argumentos, string esquema)
         {
-            try
+            TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
+            libre.Start();
+            int puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
+            libre.Stop();
+            servidores.Add(Process.Start(new ProcessStartInfo(programa, string.Format(argumentos, puerto)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = carpeta }));
+            for (int i = 0; i < 100; i++)
             {
-                new TcpClient("127.0.0.1", puerto).Close();
-                return true;
+                try
+                {
+                    new TcpClient("127.0.0.1", puerto).Close();
+                    break;
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
             }
-            catch (SocketException)
-            {
-                return false;
-            }
+            return esquema + "://127.0.0.1:" + puerto + "/";
         }
 
         bool EnAlmacen()
