@@ -11,9 +11,11 @@ using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Web.WebView2.Core;
+using Syroot.Windows.IO;
 
 namespace Microsoft.Web.WebView2.Core
 {
@@ -94,8 +96,13 @@ namespace Microsoft.Web.WebView2.Core
 
     public class CoreWebView2Deferral : IDisposable
     {
+        internal Action Continuar;
+
         public void Complete()
         {
+            Action continuar = Continuar;
+            Continuar = null;
+            continuar?.Invoke();
         }
 
         public void Dispose()
@@ -109,10 +116,13 @@ namespace Microsoft.Web.WebView2.Core
         public string ResultFilePath { get; set; }
         public bool Cancel { get; set; }
         public bool Handled { get; set; }
+        internal Action Continuar;
+        internal bool Aplazada;
 
         public CoreWebView2Deferral GetDeferral()
         {
-            return new CoreWebView2Deferral();
+            Aplazada = true;
+            return new CoreWebView2Deferral { Continuar = Continuar };
         }
     }
 
@@ -150,16 +160,37 @@ namespace Microsoft.Web.WebView2.Core
         }
         public event EventHandler<CoreWebView2DownloadStartingEventArgs> DownloadStarting;
 
+        // The download goes on once the handlers are done, or once their deferral is completed.
+        internal void Descargar(string ruta, byte[] cuerpo)
+        {
+            CoreWebView2DownloadStartingEventArgs args = new CoreWebView2DownloadStartingEventArgs { ResultFilePath = ruta };
+            args.Continuar = () =>
+            {
+                if (!args.Cancel)
+                {
+                    File.WriteAllBytes(args.ResultFilePath, cuerpo);
+                    Descargas.Items.Add(args.ResultFilePath);
+                }
+            };
+            DownloadStarting?.Invoke(this, args);
+            if (!args.Aplazada)
+            {
+                args.Continuar();
+            }
+        }
+
+        internal ListBox Descargas;
+
         public bool IsDefaultDownloadDialogOpen { get; private set; }
 
         public void OpenDefaultDownloadDialog()
         {
-            IsDefaultDownloadDialogOpen = true;
+            IsDefaultDownloadDialogOpen = Descargas.Visible = true;
         }
 
         public void CloseDefaultDownloadDialog()
         {
-            IsDefaultDownloadDialogOpen = false;
+            IsDefaultDownloadDialogOpen = Descargas.Visible = false;
         }
     }
 }
@@ -173,12 +204,16 @@ namespace Microsoft.Web.WebView2.WinForms
     public class WebView2 : Control, ISupportInitialize
     {
         private readonly TextBox pagina = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
+        private readonly ListBox descargas = new ListBox { Dock = DockStyle.Right, Width = 400, Visible = false };
         private readonly List<Uri> historial = new List<Uri>();
         private int posicion = -1;
 
         public WebView2()
         {
             Controls.Add(pagina);
+            Controls.Add(descargas);
+            pagina.KeyDown += (s, e) => OnKeyDown(e);
+            descargas.KeyDown += (s, e) => OnKeyDown(e);
         }
 
         public bool AllowExternalDrop { get; set; }
@@ -201,9 +236,12 @@ namespace Microsoft.Web.WebView2.WinForms
             get { return posicion < 0 ? null : historial[posicion]; }
             set
             {
-                historial.RemoveRange(posicion + 1, historial.Count - posicion - 1);
-                historial.Add(value);
-                Navegar(historial.Count - 1);
+                Navegar(value, () =>
+                {
+                    historial.RemoveRange(posicion + 1, historial.Count - posicion - 1);
+                    historial.Add(value);
+                    posicion++;
+                });
             }
         }
 
@@ -219,7 +257,7 @@ namespace Microsoft.Web.WebView2.WinForms
         {
             if (CoreWebView2 == null)
             {
-                CoreWebView2 = new CoreWebView2 { Environment = environment };
+                CoreWebView2 = new CoreWebView2 { Environment = environment, Descargas = descargas };
                 CoreWebView2InitializationCompleted?.Invoke(this, new CoreWebView2InitializationCompletedEventArgs());
             }
             return Task.FromResult(true);
@@ -229,7 +267,7 @@ namespace Microsoft.Web.WebView2.WinForms
         {
             if (posicion > 0)
             {
-                Navegar(posicion - 1);
+                Navegar(historial[posicion - 1], () => posicion--);
             }
         }
 
@@ -237,7 +275,7 @@ namespace Microsoft.Web.WebView2.WinForms
         {
             if (posicion < historial.Count - 1)
             {
-                Navegar(posicion + 1);
+                Navegar(historial[posicion + 1], () => posicion++);
             }
         }
 
@@ -245,28 +283,38 @@ namespace Microsoft.Web.WebView2.WinForms
         {
             if (posicion >= 0)
             {
-                Navegar(posicion);
+                Navegar(historial[posicion], () => { });
             }
         }
 
-        private void Navegar(int nueva_posicion)
+        // A page is shown and moves the history; a download leaves both as they were.
+        private void Navegar(Uri uri, Action mover_historial)
         {
-            posicion = nueva_posicion;
-            Uri uri = historial[posicion];
             NavigationStarting?.Invoke(this, new CoreWebView2NavigationStartingEventArgs { Uri = uri.AbsoluteUri });
             try
             {
-                pagina.Text = Encoding.UTF8.GetString(Cargar(uri));
+                string cabeceras;
+                byte[] cuerpo = Cargar(uri, out cabeceras);
+                string tipo = Regex.Match(cabeceras, @"^Content-Type:\s*([^;\r\n]*)", RegexOptions.Multiline | RegexOptions.IgnoreCase).Groups[1].Value.Trim();
+                if (Regex.IsMatch(cabeceras, @"^Content-Disposition:\s*attachment", RegexOptions.Multiline | RegexOptions.IgnoreCase)
+                    || !Regex.IsMatch(tipo, @"^(|text/.*|image/.*|.*[/+](xml|json)|application/(pdf|javascript))$", RegexOptions.IgnoreCase))
+                {
+                    Match nombre = Regex.Match(cabeceras, "filename=\"?([^\";\r\n]+)", RegexOptions.IgnoreCase);
+                    CoreWebView2.Descargar(Path.Combine(KnownFolders.Downloads.Path, Path.GetFileName(nombre.Success ? nombre.Groups[1].Value : uri.LocalPath)), cuerpo);
+                    return;
+                }
+                pagina.Text = Encoding.UTF8.GetString(cuerpo);
             }
             catch (Exception ex)
             {
                 pagina.Text = ex.Message;
             }
+            mover_historial();
             SourceChanged?.Invoke(this, new CoreWebView2SourceChangedEventArgs());
         }
 
         // Plain HTTP/1.0 GET; for https any server certificate is accepted.
-        private byte[] Cargar(Uri uri)
+        private byte[] Cargar(Uri uri, out string cabeceras)
         {
             using (TcpClient cliente = new TcpClient(uri.Host, uri.Port))
             {
@@ -282,7 +330,9 @@ namespace Microsoft.Web.WebView2.WinForms
                 MemoryStream respuesta = new MemoryStream();
                 flujo.CopyTo(respuesta);
                 byte[] datos = respuesta.ToArray();
-                int fin_cabeceras = Encoding.ASCII.GetString(datos).IndexOf("\r\n\r\n");
+                cabeceras = Encoding.ASCII.GetString(datos);
+                int fin_cabeceras = cabeceras.IndexOf("\r\n\r\n");
+                cabeceras = fin_cabeceras < 0 ? cabeceras : cabeceras.Substring(0, fin_cabeceras);
                 byte[] cuerpo = new byte[fin_cabeceras < 0 ? 0 : datos.Length - fin_cabeceras - 4];
                 Array.Copy(datos, datos.Length - cuerpo.Length, cuerpo, 0, cuerpo.Length);
                 return cuerpo;

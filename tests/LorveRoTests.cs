@@ -119,13 +119,11 @@ namespace LorveRo.Tests
             {
                 LorveRo ventana = Abrir();
                 TextBox barra = Control<TextBox>(ventana, "textBoxUrl");
-                barra.Text = url + "net/";
-                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Ir(barra, url + "net/");
                 Assert.Equal(url + "net/", barra.Text);
                 Assert.Contains("update.xml", Pagina(ventana));
 
-                barra.Text = "esto no es una url";
-                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Ir(barra, "esto no es una url");
                 Assert.Equal(new[] { "Intruduzca una URL válida." }, dialogos);
 
                 Pulsar(ventana, "pictureBoxBack");
@@ -178,19 +176,53 @@ namespace LorveRo.Tests
                 Control<WebView2>(ventana, "webView21").CoreWebView2.ClientCertificateRequested += (s, e) => peticiones.Add(e);
                 TextBox barra = Control<TextBox>(ventana, "textBoxUrl");
 
-                barra.Text = con_certificado;
-                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Ir(barra, con_certificado);
                 var peticion = peticiones.Single();
                 Assert.Equal(2, peticion.MutuallyTrustedCertificates.Count);
                 Assert.True(peticion.Handled);
                 Assert.Equal(certificado.RawData, new X509Certificate2(Convert.FromBase64String(peticion.SelectedCertificate.ToPemEncoding().Split('-')[10])).RawData);
 
-                barra.Text = sin_certificado;
-                Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Ir(barra, sin_certificado);
                 Assert.Single(peticiones);
                 Assert.Contains("s_server", Pagina(ventana));
                 Cerrar(ventana);
             });
+        }
+
+        [Fact]
+        public void Descargas_GuardarEnDescargasCancelarYLaListaDeDescargas()
+        {
+            string nombre = Path.GetFileName(carpeta) + ".zip";
+            File.WriteAllText(Path.Combine(carpeta, nombre), "contenido");
+            string descargas = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads");
+            Directory.CreateDirectory(descargas);
+            string destino = Path.Combine(descargas, nombre);
+            EnUI(() =>
+            {
+                LorveRo ventana = Abrir();
+                TextBox barra = Control<TextBox>(ventana, "textBoxUrl");
+                WebView2 navegador = Control<WebView2>(ventana, "webView21");
+                respuesta = "Cancel";
+                Ir(barra, url + nombre);
+                Application.DoEvents();
+                Assert.Single(dialogos);
+                Assert.False(File.Exists(destino));
+                Assert.Contains("Directory listing for /", Pagina(ventana));
+
+                respuesta = "Save";
+                Ir(barra, url + nombre);
+                Application.DoEvents();
+                Assert.Equal("contenido", File.ReadAllText(destino));
+
+                object[] descargas_menu = { Message.Create(ventana.Handle, 0x0112, (IntPtr)1, IntPtr.Zero) };
+                typeof(LorveRo).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ventana, descargas_menu);
+                Assert.True(navegador.CoreWebView2.IsDefaultDownloadDialogOpen);
+                Assert.Equal(new[] { destino }, navegador.Controls.OfType<ListBox>().Single().Items.Cast<string>());
+                typeof(LorveRo).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ventana, descargas_menu);
+                Assert.False(navegador.CoreWebView2.IsDefaultDownloadDialogOpen);
+                Cerrar(ventana);
+            });
+            File.Delete(destino);
         }
 
         LorveRo Abrir()
@@ -310,6 +342,12 @@ namespace LorveRo.Tests
         static void Invocar(Control control, string metodo, EventArgs e)
         {
             typeof(Control).GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+        }
+
+        static void Ir(TextBox barra, string direccion)
+        {
+            barra.Text = direccion;
+            Invocar(barra, "OnKeyDown", new KeyEventArgs(Keys.Return));
         }
 
         static void Pulsar(Form ventana, string nombre)
