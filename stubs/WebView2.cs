@@ -158,6 +158,7 @@ namespace Microsoft.Web.WebView2.Core
             ClientCertificateRequested?.Invoke(this, args);
             return args.Handled && args.SelectedCertificate != null ? args.SelectedCertificate.Certificado : null;
         }
+
         public event EventHandler<CoreWebView2DownloadStartingEventArgs> DownloadStarting;
 
         // The download goes on once the handlers are done, or once their deferral is completed.

@@ -21,7 +21,6 @@ namespace LorveRo.Tests
     {
         readonly string carpeta = Path.Combine(Path.GetTempPath(), "lorvero-" + Guid.NewGuid());
         readonly List<Process> servidores = new List<Process>();
-        readonly List<X509Certificate2> creados = new List<X509Certificate2>();
         readonly string url;
         readonly X509Certificate2 certificado;
         readonly List<string> dialogos = new List<string>();
@@ -135,7 +134,6 @@ namespace LorveRo.Tests
                 Assert.Equal(url, barra.Text);
                 Pulsar(ventana, "pictureBoxBack");
                 Assert.Equal(url + "net/", barra.Text);
-                Pulsar(ventana, "pictureBoxNext");
                 Pulsar(ventana, "pictureBoxNext");
                 Assert.Equal(url, barra.Text);
                 File.WriteAllText(Path.Combine(carpeta, "index.html"), "recargada");
@@ -280,8 +278,7 @@ namespace LorveRo.Tests
             string ruta = Path.Combine(carpeta, "tmp_cer", nombre);
             Ejecutar("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=" + cn + "\" -keyout " + ruta + ".key -out " + ruta + ".crt");
             Ejecutar("openssl", "pkcs12 -export -legacy -passout pass:demo -inkey " + ruta + ".key -in " + ruta + ".crt -out " + ruta + ".pfx");
-            creados.Add(new X509Certificate2(ruta + ".crt"));
-            return creados.Last();
+            return new X509Certificate2(ruta + ".crt");
         }
 
         void DescripcionDeActualizacion(string version)
