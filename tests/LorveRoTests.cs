@@ -69,8 +69,7 @@ namespace LorveRo.Tests
                 Assert.False(ajustes.AreDefaultContextMenusEnabled || ajustes.IsZoomControlEnabled || ajustes.IsStatusBarEnabled || ajustes.AreDevToolsEnabled);
                 Assert.True(Directory.Exists(Program.userDataFolder1));
 
-                respuesta = "Yes";
-                ventana.Close();
+                Cerrar(ventana);
                 Assert.Equal(new[] { "¿Está seguro de salir?" }, dialogos);
                 Assert.True(ventana.IsDisposed);
                 Assert.False(EnAlmacen());
@@ -91,8 +90,7 @@ namespace LorveRo.Tests
                 Assert.Equal("si", Program.existe_certificado);
                 ventana.Close();
                 Assert.False(ventana.IsDisposed);
-                respuesta = "Yes";
-                ventana.Close();
+                Cerrar(ventana);
                 Assert.True(ventana.IsDisposed);
                 Assert.True(EnAlmacen());
             });
@@ -213,10 +211,11 @@ namespace LorveRo.Tests
                 Assert.Equal("contenido", File.ReadAllText(destino));
 
                 object[] descargas_menu = { Message.Create(ventana.Handle, 0x0112, (IntPtr)1, IntPtr.Zero) };
-                typeof(LorveRo).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ventana, descargas_menu);
+                MethodInfo wnd_proc = typeof(LorveRo).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                wnd_proc.Invoke(ventana, descargas_menu);
                 Assert.True(navegador.CoreWebView2.IsDefaultDownloadDialogOpen);
                 Assert.Equal(new[] { destino }, navegador.Controls.OfType<ListBox>().Single().Items.Cast<string>());
-                typeof(LorveRo).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ventana, descargas_menu);
+                wnd_proc.Invoke(ventana, descargas_menu);
                 Assert.False(navegador.CoreWebView2.IsDefaultDownloadDialogOpen);
                 Cerrar(ventana);
             });
