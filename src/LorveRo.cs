@@ -154,6 +154,7 @@ namespace LorveRo
                 {
                     MessageBox.Show("WebView2 no instalado en este Pc, no se puede iniciar BoxFirma.");
                     Application.Exit();
+                    return;
                 }
 
 
@@ -185,6 +186,7 @@ namespace LorveRo
                 
                 // No running WebView2 runtime was found.
                 Application.Exit();
+                return;
             }
 
             Console.WriteLine("userDataFolder1: " + Program.userDataFolder1);
@@ -415,6 +417,7 @@ namespace LorveRo
                         catch
                         {
                             MessageBox.Show("No se puede realizar la descarga, el fichero " + sfd.FileName + " ya ha sido descargado anteriormente y está siendo bloqueado por otro programa, cierre el programa que está utilizando este fichero o guárdelo con otro nombre, e intente de nuevo la descarga.");
+                            args.Cancel = true;
                         }
 
                     }
