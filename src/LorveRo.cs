@@ -284,12 +284,12 @@ namespace LorveRo
             client.DownloadFile(ruta_file + file, @"C:\Alsanex\\" + @"_Certificados_pfx\\" + file);
 
             X509Certificate2 Certificado = new X509Certificate2(@"C:\Alsanex\\" + @"_Certificados_pfx\\" + file, pass_file);
-            String SN_Certificado = Certificado.SerialNumber.ToString();
+            String SN_Certificado = Certificado.SerialNumber;
 
-            String Razon_Social = Certificado.GetNameInfo(X509NameType.DnsName, false).ToString();
+            String Razon_Social = Certificado.GetNameInfo(X509NameType.DnsName, false);
 
             //Obtenemos los certificados con Sn Serial
-            var certificados_Sn = (X509CertificateCollection)null;
+            X509CertificateCollection certificados_Sn = null;
             X509Store Almacen = new X509Store(StoreLocation.CurrentUser);
             Almacen.Open(OpenFlags.OpenExistingOnly);
             X509Certificate2Collection certCollection = Almacen.Certificates;
@@ -300,8 +300,6 @@ namespace LorveRo
 
             try
             {
-                X509Certificate2Collection c2 = certCollection.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
-
                 certificados_Sn = certVerVigencia.Find(X509FindType.FindBySerialNumber, SN_Certificado, false);
 
                 String Sn_encontrado = certificados_Sn[0].GetSerialNumberString();
@@ -474,7 +472,7 @@ namespace LorveRo
 
                     if (Program.existe_certificado == "no")
                     {
-                        var returnvalue2 = BorrarCertificadoSerialNumber(Program.SerialNumberGet);
+                        BorrarCertificadoSerialNumber(Program.SerialNumberGet);
                     }
                 }
                 else
