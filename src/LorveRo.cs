@@ -205,11 +205,11 @@ namespace LorveRo
                 if (_isCustomClientCertificateSelection == false)
                 {
                     // Set handler for ClientCertificateRequested event
-                    webView21.CoreWebView2.ClientCertificateRequested += WebView_ClientCertificateRequested; ;
+                    webView21.CoreWebView2.ClientCertificateRequested += WebView_ClientCertificateRequested;
                 }
                 else
                 {
-                    webView21.CoreWebView2.ClientCertificateRequested -= WebView_ClientCertificateRequested; ;
+                    webView21.CoreWebView2.ClientCertificateRequested -= WebView_ClientCertificateRequested;
                 }
                 _isCustomClientCertificateSelection = !_isCustomClientCertificateSelection;
             }
